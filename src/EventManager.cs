@@ -590,7 +590,10 @@ public class EventManager : MonoBehaviour
                             Game_manager.level_number = Level_Manager.current_level + 1;
                             Game_manager.stage_number = 1;
                         }
+                        // This play was counted by the first Update_Gamefile above.
+                        do_count = false;
                         Update_Gamefile();
+                        do_count = true;
                     }
                     else
                     {

@@ -44,8 +44,8 @@ public class Stages_screen_manager : MonoBehaviour
             stage.name = i.ToString();
             stage.transform.GetChild(1).GetComponent<Text>().text = (i + 1).ToString();
             // A stage is unlocked while its index is below this level's unlocked count; e.g. 3
-            // unlocked shows stages 0 to 2 open.
-            if (i < Game_manager.unlocked_stages[level_to_show - 1].Count && Game_manager.unlocked_stages[level_to_show - 1].Count > 0)
+            // unlocked shows stages 0 to 2 open. A level with no entry yet shows all locked.
+            if (Game_manager.unlocked_stages.Count >= level_to_show && i < Game_manager.unlocked_stages[level_to_show - 1].Count && Game_manager.unlocked_stages[level_to_show - 1].Count > 0)
             {
                 stage.GetComponent<Text>().raycastTarget = true;
                 Sprite Pre = Resources.Load<Sprite>("Thumbnails/" + get_stages_info.level_name[level_to_show - 1] + "_" + (i + 1));

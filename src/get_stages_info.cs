@@ -38,37 +38,48 @@ public static class get_stages_info
     };
 
     /// <summary>
-    /// The outer index is the level and the inner index is the stage. Each stage holds four
-    /// strings, and the fourth may hold several space-separated words.
+    /// The outer index is the level and the inner index is the stage. Each stage holds its
+    /// picture, one colour string a pixel.
     /// </summary>
     public static List<List<string[]>> game_stages = new List<List<string[]>>()
     {
            new List<string[]>()
         {
-            new[] {"woo","poo","foo","bends"},
-            new[] {"goo","boo","doo","yoo foo boo"},
-            new[] {"voo","tee","foo","rend yoo foo too"},
-            new[] {"soo","two","soo","sends boo soo too"},
-            new[] {"loo","lots","soo","cends foo soo too"}
+            blank_picture(),
+            blank_picture(),
+            blank_picture(),
+            blank_picture(),
+            blank_picture()
         },
         
         new List<string[]>()
         {
-            new[] {"no","kee","two","bends foo noo"},
-            new[] {"true","well","soo","tends boo then"},
-            new[] {"to","hoo","doo","cends truend soo then"},
-            new[] {"the","dooILL","stoo","sends"},
-            new[] {"moo","nee","soo","rends"}
+            blank_picture(),
+            blank_picture(),
+            blank_picture(),
+            blank_picture(),
+            blank_picture()
         },
         
         new List<string[]>()
         {
-            new[] {"aoo","deo","goo","deeds"},
-            new[] {"foo","good","poo","beds"}
+            blank_picture(),
+            blank_picture()
         }
     };
     
     
+    /// <summary>
+    /// The stages' pictures are missing art: each stage gets a blank placeholder picture of 432
+    /// copies of one plain colour, the pixel count of levels 1 to 3.
+    /// </summary>
+    static string[] blank_picture()
+    {
+        string[] picture = new string[432];
+        for (int i = 0; i < picture.Length; i++) picture[i] = "#ffffff";
+        return picture;
+    }
+
     /// <summary>
     /// Colours follow the same [level][stage] layout as game_stages. Most are hex strings, but
     /// "cyan" is a colour name.
@@ -111,27 +122,27 @@ public static class get_stages_info
     };
 
     /// <summary>
-    /// Each stage has one or more hint positions, all with z = 0. The [level][stage] layout must
+    /// Each stage has three hint positions, one for each box, all with z = 0. The [level][stage] layout must
     /// match game_stages.
     /// </summary>
     private static List<List<Vector3[]>> game_hints = new List<List<Vector3[]>>()
     {
         new List<Vector3[]>()
         {
-            new[] {new Vector3(1, 1.5f, 0)},
-            new[] {new Vector3(1f, 2.5f, 0)},
-            new[] {new Vector3(-3, 1.5f, 0)},
-            new[] {new Vector3(-6f, 1.5f, 0), new Vector3(-0.5f, 1, 0)},
-            new[] {new Vector3(0.2f, 1.5f, 0)}
+            new[] {new Vector3(1, 1.5f, 0), new Vector3(1, 1.5f, 0), new Vector3(1, 1.5f, 0)},
+            new[] {new Vector3(1f, 2.5f, 0), new Vector3(1f, 2.5f, 0), new Vector3(1f, 2.5f, 0)},
+            new[] {new Vector3(-3, 1.5f, 0), new Vector3(-3, 1.5f, 0), new Vector3(-3, 1.5f, 0)},
+            new[] {new Vector3(-6f, 1.5f, 0), new Vector3(-0.5f, 1, 0), new Vector3(-0.5f, 1, 0)},
+            new[] {new Vector3(0.2f, 1.5f, 0), new Vector3(0.2f, 1.5f, 0), new Vector3(0.2f, 1.5f, 0)}
         },
         
         new List<Vector3[]>()
         {
-            new[] {new Vector3(1f, 2.2f, 0), new Vector3(2f, 1.5f, 0)},
-            new[] {new Vector3(0.2f, 1.5f, 0), new Vector3(-0.3f, 1.55f, 0)},
-            new[] {new Vector3(3.5f, 2, 0)},
-            new[] {new Vector3(0.7f, 1, 0), new Vector3(1.1f, 1, 0)},
-            new[] {new Vector3(2, 1, 0)}
+            new[] {new Vector3(1f, 2.2f, 0), new Vector3(2f, 1.5f, 0), new Vector3(2f, 1.5f, 0)},
+            new[] {new Vector3(0.2f, 1.5f, 0), new Vector3(-0.3f, 1.55f, 0), new Vector3(-0.3f, 1.55f, 0)},
+            new[] {new Vector3(3.5f, 2, 0), new Vector3(3.5f, 2, 0), new Vector3(3.5f, 2, 0)},
+            new[] {new Vector3(0.7f, 1, 0), new Vector3(1.1f, 1, 0), new Vector3(1.1f, 1, 0)},
+            new[] {new Vector3(2, 1, 0), new Vector3(2, 1, 0), new Vector3(2, 1, 0)}
         },
         
         new List<Vector3[]>()

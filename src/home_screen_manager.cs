@@ -79,9 +79,7 @@ public class home_screen_manager : MonoBehaviour
             case "round_button_settings":
                 GameObject setting = Instantiate(settings_screen);
                 break;
-            // This click case is "help" but the press and release cases use "round_button_help",
-            // so one button name cannot match both.
-            case "help":
+            case "round_button_help":
                 GameObject help = Instantiate(help_screen);
                 break;
             default: break;
