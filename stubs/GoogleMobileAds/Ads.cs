@@ -102,6 +102,7 @@ namespace GoogleMobileAds.Api
         {
             this.adUnitId = adUnitId;
             loaded = !MobileAds.Offline;
+            Console.WriteLine("RewardBasedVideoAd " + adUnitId + (loaded ? " loaded" : " failed to load"));
             if (loaded)
             {
                 OnAdLoaded?.Invoke(this, EventArgs.Empty);

@@ -59,6 +59,7 @@ namespace UnityEngine
             pendingScene = null; pendingOp = null; QuitRequested = false;
             realTime = scaledTime = levelTime = 0; frame = 0;
             Time.timeScale = 1;
+            System.IO.Directory.CreateDirectory(Application.persistentDataPath);
             PlayerPrefs.Reload();
             var marked = scripts.GetTypes().SelectMany(t => t.GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
                 .Select(m => (m, a: m.GetCustomAttribute<RuntimeInitializeOnLoadMethodAttribute>())).Where(p => p.a != null).ToList();
@@ -151,7 +152,7 @@ namespace UnityEngine
             catch (Exception e)
             {
                 while (e is TargetInvocationException && e.InnerException != null) e = e.InnerException;
-                string trace = string.Join("\n", (e.StackTrace ?? "").Split('\n').TakeWhile(l => !l.Contains(" System.Reflection.")));
+                string trace = string.Join("\n", (e.StackTrace ?? "").Split('\n').TakeWhile(l => !l.Contains(" System.Reflection.") && !l.Contains(" InvokeStub_")));
                 Console.WriteLine(e.GetType().Name + ": " + e.Message + "\n" + trace.TrimEnd());
             }
         }

@@ -179,6 +179,11 @@ namespace UnityEngine
             Console.WriteLine("new " + GetType().Name + " " + className + Args(args));
         }
 
+        AndroidJavaObject(string returnedBy, bool returned)
+        {
+            className = returnedBy;
+        }
+
         protected static string Args(object[] args)
         {
             return "(" + string.Join(", ", args.Select(a => a == null ? "null" : a.ToString())) + ")";
@@ -208,10 +213,10 @@ namespace UnityEngine
         }
 
         /// <summary>No Android runtime: a string names the member, an object stands for what it returned.</summary>
-        static T Result<T>(string member)
+        T Result<T>(string member)
         {
             if (typeof(T) == typeof(string)) return (T)(object)member;
-            if (typeof(T) == typeof(AndroidJavaObject)) return (T)(object)new AndroidJavaObject(member);
+            if (typeof(T) == typeof(AndroidJavaObject)) return (T)(object)new AndroidJavaObject(className + "." + member, true);
             return default(T);
         }
 
