@@ -141,7 +141,7 @@ public class Player
     {
         if (!go.activeInHierarchy) return;
         Vector3 p = go.transform.position;
-        string line = new string(' ', depth * 2) + go.name + " (" + p.x.ToString(CultureInfo.InvariantCulture) + ", " + p.y.ToString(CultureInfo.InvariantCulture) + ")";
+        string line = new string(' ', depth * 2) + go.name + " (" + (p.x + 0f).ToString(CultureInfo.InvariantCulture) + ", " + (p.y + 0f).ToString(CultureInfo.InvariantCulture) + ")";
         Text text = go.GetComponent<Text>();
         Image image = go.GetComponent<Image>();
         SpriteRenderer sr = go.GetComponent<SpriteRenderer>();

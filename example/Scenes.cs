@@ -340,13 +340,19 @@ public static class Scenes
         return board;
     }
 
-    static void SetBoard(object manager, GameObject[] board)
+    /// <summary>Hands the board to the drag-and-drop manager, and binds each box's pointer down and drags.</summary>
+    static void SetBoard(MonoBehaviour manager, GameObject[] board, UnityEngine.Object pressTarget, string press)
     {
         Set(manager, "MainAbstrctPanel", board[0]);
         for (int i = 1; i <= 3; i++)
         {
+            GameObject box = board[3 + i];
             Set(manager, "DsplyBxPanel_" + i, board[i]);
-            Set(manager, "BoundingBox_" + i, board[3 + i]);
+            Set(manager, "BoundingBox_" + i, box);
+            Bind(box, "press", pressTarget, press, box);
+            Bind(box, "begindrag", manager, "StartDrag", box);
+            Bind(box, "drag", manager, "Drag", box);
+            Bind(box, "enddrag", manager, "Drop", box);
         }
     }
 
@@ -358,17 +364,9 @@ public static class Scenes
         GameObject[] board = Board(typeof(Demo_Abstract), typeof(Trigger_Abstratc_Enter), k.pixel, out trigger);
         Demo_Events_manager dm = Make("Demo_Events_manager", null, typeof(Demo_Events_manager)).Sounding("bb_drop").GetComponent<Demo_Events_manager>();
         trigger.GetComponent<Trigger_Abstratc_Enter>().paneltigger = dm;
-        SetBoard(dm, board);
+        SetBoard(dm, board, dm, "On_Click");
         dm.BB_Pick = Clip("bb_pick"); dm.BB_drop = Clip("bb_drop");
-        for (int i = 1; i <= 3; i++)
-        {
-            GameObject box = board[3 + i];
-            Bind(box, "press", dm, "On_Click", box);
-            Bind(box, "begindrag", dm, "StartDrag", box);
-            Bind(box, "drag", dm, "Drag", box);
-            Bind(box, "enddrag", dm, "Drop", box);
-        }
-        dm.demo_sprites = Sprited("demo_sprites", null, "demo_0").At(0, 0);
+        dm.demo_sprites = Sprited("demo_sprites", null, "demo_0");
         dm.demo_BB_sprites = Arts("demo_", 12);
         Bind(dm.demo_sprites, "click", dm, "tap_demo");
         dm.on_complete_BB1_Anim = Make("on_complete_BB1_Anim", null, typeof(Animator)).Off().GetComponent<Animator>();
@@ -386,7 +384,6 @@ public static class Scenes
         GameObject[] board = Board(typeof(abstractLayoutScript), typeof(TriggerAbsrtctPanelScript), k.pixel, out trigger);
         EventManager em = Make("EventManager", null, typeof(EventManager)).Sounding("bb_drop").GetComponent<EventManager>();
         trigger.GetComponent<TriggerAbsrtctPanelScript>().ManageDragandDropObject = em.gameObject;
-        SetBoard(em, board);
         Bind(board[0], "click", em, "reset_BB_Pos");
         em.hint_enabled = Art("hint_enabled"); em.hint_disbaled = Art("hint_disabled"); em.paused = Art("paused");
         em.completed = Art("completed"); em.resume = Art("resume"); em.next = Art("next");
@@ -402,6 +399,7 @@ public static class Scenes
         em.loading_screen = Make("loading_screen", null, typeof(Image)).Off();
 
         button_events_manager bm = Make("button_events_manager", null, typeof(button_events_manager)).GetComponent<button_events_manager>();
+        SetBoard(em, board, bm, "On_Press");
         GameObject back = Sprited("Back", null, "back_btn").At(-300, 600);
         em.hint = Sprited("Hint", null, "hint_enabled").At(300, 520).Sounding("hint");
         foreach (GameObject b in new[] { back, em.hint })
@@ -484,13 +482,5 @@ public static class Scenes
         am.on_complete_BB2_Anim = Make("on_complete_BB2_Anim", null, typeof(Animator)).Off().GetComponent<Animator>();
         am.on_complete_BB3_Anim = Make("on_complete_BB3_Anim", null, typeof(Animator)).Off().GetComponent<Animator>();
         am.BoundingBox_1 = board[4]; am.BoundingBox_2 = board[5]; am.BoundingBox_3 = board[6];
-        for (int i = 1; i <= 3; i++)
-        {
-            GameObject box = board[3 + i];
-            Bind(box, "press", bm, "On_Press", box);
-            Bind(box, "begindrag", em, "StartDrag", box);
-            Bind(box, "drag", em, "Drag", box);
-            Bind(box, "enddrag", em, "Drop", box);
-        }
     }
 }

@@ -51,7 +51,7 @@ public class JobTests
     {
         using Session s = new Session();
         s.Run("key escape", "key escape");
-        Assert.Single(EngineHost.Roots.Where(g => g.name == "quit_dialog"));
+        Assert.Single(EngineHost.Roots, g => g.name == "quit_dialog");
         s.Run("click not_quit");
         Assert.Null(Find("quit_dialog"));
         s.Run("key escape");
