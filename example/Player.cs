@@ -32,8 +32,9 @@ public class Player
         string[] w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         if (w.Length == 0) return true;
         Console.WriteLine("> " + line);
-        GameObject go = w.Length > 1 && w[0] != "wait" && w[0] != "key" ? Find(w[1]) : null;
-        if (go == null && w.Length > 1 && w[0] != "wait" && w[0] != "key" || go != null && w[0] != "show" && w[0] != "event" && !Reachable(go))
+        bool named = w.Length > 1 && w[0] != "wait" && w[0] != "key";
+        GameObject go = named ? Find(w[1]) : null;
+        if (named && (go == null || w[0] != "show" && w[0] != "event" && !Reachable(go)))
         {
             Console.WriteLine(go == null ? "no active object " + w[1] : w[1] + " takes no pointer events");
             return true;

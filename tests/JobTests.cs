@@ -16,8 +16,7 @@ public class JobTests
     public void Job01_StartAndHomeMenu()
     {
         using Session s = new Session();
-        Scenes.Mixer.GetFloat("Main_Volume", out float db);
-        Assert.Equal(-20, db);
+        Assert.Equal(-20, MainVolume());
         Game_manager.stage_number = 2;
         Game_manager.save_GameData();
         PlayerPrefs.SetInt("Volume", 3);
@@ -25,8 +24,7 @@ public class JobTests
         s.Restart();
         Assert.Equal("Home_menu_scene", SceneManager.GetActiveScene().name);
         Assert.Equal("#8ED3FDFF", Colour("background_solid_color"));
-        Scenes.Mixer.GetFloat("Main_Volume", out db);
-        Assert.Equal(-40, db);
+        Assert.Equal(-40, MainVolume());
         Rect view = Camera.main.rect;
         Assert.Equal((0f, 0f, 1f, 1f), (view.x, view.y, view.width, view.height));
 
@@ -319,13 +317,11 @@ public class JobTests
         s.Run("click volume_down");
         Assert.Null(Find("volume_level/bar_9"));
         Assert.Equal(8, PlayerPrefs.GetInt("Volume"));
-        Scenes.Mixer.GetFloat("Main_Volume", out float db);
-        Assert.Equal(-10, db);
+        Assert.Equal(-10, MainVolume());
         s.Run("click sound_toggle");
         Assert.Null(Find("volume_level/bar_0"));
         Assert.Equal(0, PlayerPrefs.GetInt("Volume"));
-        Scenes.Mixer.GetFloat("Main_Volume", out db);
-        Assert.Equal(-70, db);
+        Assert.Equal(-70, MainVolume());
         s.Run("click sound_toggle");
         Assert.NotNull(Find("volume_level/bar_8"));
         Assert.Equal(8, PlayerPrefs.GetInt("Volume"));

@@ -176,12 +176,10 @@ public class RuleTests
         using Session s = new Session();
         s.Run("click round_button_settings", "click volume_up");
         Assert.False(PlayerPrefs.HasKey("Volume"));
-        Scenes.Mixer.GetFloat("Main_Volume", out float db);
-        Assert.Equal(0, db);
+        Assert.Equal(0, MainVolume());
         for (int i = 0; i < 9; i++) s.Run("click volume_down");
         Assert.Equal(0, PlayerPrefs.GetInt("Volume"));
-        Scenes.Mixer.GetFloat("Main_Volume", out db);
-        Assert.Equal(-70, db);
+        Assert.Equal(-70, MainVolume());
         s.Run("click volume_down", "click volume_down");
         Assert.Null(Find("volume_level/bar_0"));
         Assert.Equal(0, PlayerPrefs.GetInt("Volume"));

@@ -111,6 +111,12 @@ public sealed class Session : IDisposable
         return Place(1, -148.5f, -99.5f) + Place(2, -49.5f, 197.5f) + Place(3, 16.5f, -99.5f);
     }
 
+    public static float MainVolume()
+    {
+        Scenes.Mixer.GetFloat("Main_Volume", out float db);
+        return db;
+    }
+
     public string Log { get { return log.ToString(); } }
 
     public void Dispose()

@@ -36,7 +36,8 @@ namespace UnityEngine
         static bool building;
         static long frame;
 
-        internal static float realTime, scaledTime, levelTime;
+        // Scaled time counts from the current scene's load; every coroutine ends with its scene.
+        internal static float realTime, levelTime;
         internal static string sceneName = "";
 
         public static bool QuitRequested { get; internal set; }
@@ -57,7 +58,7 @@ namespace UnityEngine
             foreach (GameObject go in roots.ToList()) DestroyNow(go);
             routines.Clear(); behaviours.Clear(); doomed.Clear(); touching.Clear(); keys.Clear();
             pendingScene = null; pendingOp = null; QuitRequested = false;
-            realTime = scaledTime = levelTime = 0; frame = 0;
+            realTime = levelTime = 0; frame = 0;
             Time.timeScale = 1;
             System.IO.Directory.CreateDirectory(Application.persistentDataPath);
             PlayerPrefs.Reload();
@@ -93,7 +94,6 @@ namespace UnityEngine
         {
             frame++;
             realTime += seconds;
-            scaledTime += seconds * Time.timeScale;
             levelTime += seconds * Time.timeScale;
             RunStarts();
             foreach (MonoBehaviour mb in behaviours.ToList())
@@ -258,7 +258,7 @@ namespace UnityEngine
             }
             r.wait = r.body.Current;
             r.frameSet = frame;
-            if (r.wait is WaitForSeconds ws) r.until = scaledTime + ws.seconds;
+            if (r.wait is WaitForSeconds ws) r.until = levelTime + ws.seconds;
             if (r.wait is WaitForSecondsRealtime wr) r.until = realTime + wr.seconds;
         }
 
@@ -273,7 +273,7 @@ namespace UnityEngine
                     continue;
                 }
                 bool ready;
-                if (r.wait is WaitForSeconds) ready = scaledTime >= r.until;
+                if (r.wait is WaitForSeconds) ready = levelTime >= r.until;
                 else if (r.wait is WaitForSecondsRealtime) ready = realTime >= r.until;
                 else if (r.wait is AsyncOperation op) ready = op.isDone;
                 else ready = r.frameSet < frame;
@@ -333,11 +333,6 @@ namespace UnityEngine
         internal static void Destroy(Object obj)
         {
             if (obj is GameObject go && !go.destroyed && !doomed.Contains(go)) doomed.Add(go);
-            else if (obj is Component c && !(c is Transform))
-            {
-                c.gameObject.components.Remove(c);
-                if (c is MonoBehaviour mb) behaviours.Remove(mb);
-            }
         }
 
         static void DestroyDoomed()
@@ -426,7 +421,7 @@ namespace UnityEngine
 
         static GameObject CopyTree(GameObject from, Dictionary<Object, Object> map, List<(Component, Component)> pairs)
         {
-            GameObject to = new GameObject(from.name, false, from.transform is RectTransform);
+            GameObject to = new GameObject(from.transform is RectTransform, from.name);
             to.active = from.active;
             to.transform.localPosition = from.transform.localPosition;
             if (from.transform is RectTransform r) ((RectTransform)to.transform).sizeDelta = r.sizeDelta;

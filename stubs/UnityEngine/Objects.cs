@@ -21,7 +21,7 @@ namespace UnityEngine
             return (T)(Object)EngineHost.Clone((GameObject)(Object)original, parent);
         }
 
-        /// <summary>Takes effect at the end of the current frame.</summary>
+        /// <summary>Destroys a GameObject at the end of the current frame.</summary>
         public static void Destroy(Object obj)
         {
             EngineHost.Destroy(obj);
@@ -38,7 +38,7 @@ namespace UnityEngine
         public Transform transform { get; private set; }
 
         /// <summary>A new object in the current scene; a RectTransform among the types replaces its Transform.</summary>
-        public GameObject(string name, params Type[] components) : this(name, false, Array.IndexOf(components, typeof(RectTransform)) >= 0)
+        public GameObject(string name, params Type[] components) : this(Array.IndexOf(components, typeof(RectTransform)) >= 0, name)
         {
             EngineHost.AddRoot(this);
             foreach (Type t in components)
@@ -47,7 +47,8 @@ namespace UnityEngine
             }
         }
 
-        internal GameObject(string name, bool unused, bool rect)
+        /// <summary>An object outside any scene, as Instantiate builds its copies.</summary>
+        internal GameObject(bool rect, string name)
         {
             this.name = name;
             transform = rect ? new RectTransform() : new Transform();
