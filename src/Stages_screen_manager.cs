@@ -26,6 +26,12 @@ public class Stages_screen_manager : MonoBehaviour
 
     void Show_stages()
     {
+        // Old thumbnails are cleared before new ones are added, or both sets stay in the
+        // container.
+        foreach (Transform child in thumbnail_container.transform)
+        {
+            Destroy(child.gameObject);
+        }
         if (level_to_show < 1)
         {
             level_to_show = Level_Manager.current_level;
@@ -94,12 +100,6 @@ public class Stages_screen_manager : MonoBehaviour
             default: break;
         }
 
-        // Old thumbnails must be cleared before Show_stages adds new ones, or both sets stay in
-        // the container.
-        foreach (Transform child in thumbnail_container.transform)
-        {
-            Destroy(child.gameObject);
-        }
         Show_stages();
     }
 

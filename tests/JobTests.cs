@@ -411,6 +411,8 @@ public class JobTests
         Assert.All(Find("thumbnail_container").transform.Cast<Transform>(), t => Assert.False(t.GetComponent<Text>().raycastTarget));
         s.Run("click stages_screen/close", "click select_level_btn", "click newbie_btn");
         Assert.Equal("Tutorial", Text("level_title"));
+        Assert.Equal(5, Find("thumbnail_container").transform.childCount);
+        Assert.Equal("Thumbnails/Tutorial_1", Find("thumbnail_container/0/thumbnail").GetComponent<Image>().sprite.name);
     }
 
     [Fact]
