@@ -61,7 +61,7 @@ public static class Game_manager
                 {
                     BinaryFormatter bf = new BinaryFormatter();
                     bf.Binder = new Game_Data_Binder();
-                    FileStream fs = File.Open(UnityEngine.Application.persistentDataPath + "/app_data.gd", FileMode.Open);
+                    using FileStream fs = File.Open(UnityEngine.Application.persistentDataPath + "/app_data.gd", FileMode.Open);
 
                     // The binder limits which types may be created while reading the file.
                     game_data = (Game_Data)bf.Deserialize(fs);

@@ -271,9 +271,9 @@ public class Demo_Events_manager : MonoBehaviour
                         tempStr = string.Empty;
                         // Walks a BB_width by BB_width block row by row. After BB_width cells, i
                         // is raised by row_pixels_count - 1 and the loop's i++ adds one more,
-                        // landing one row down. With width 3 and 15 per row, a start at 0 gives
-                        // 0,1,2, then 16,17,18, then 32,33,34. Each row change also uses up one
-                        // pass that adds no cell.
+                        // landing one row down. With width 3 and 15 (the 18-pixel row less the
+                        // box), a start at 0 gives 0,1,2, then 18,19,20, then 36,37,38. Each row
+                        // change also uses up one pass that adds no cell.
                         for (int i = tempClrIndex; i < Demo_Abstract.pixel_count; i++)
                         {
                             if (c2 < BB_width)

@@ -182,9 +182,10 @@ public class EventManager : MonoBehaviour
                         // Walks the picture row by row from the top-left pixel. rowCounter counts
                         // pixels in the current box row and columnCounter counts finished box
                         // rows. When a row is full, i jumps to the same column one picture row
-                        // down. Example with BB_width 3 and row_pixels_count 15, starting at 20:
-                        // the box takes 20, 21 and 22, then at i 23 the jump adds 14, and the
-                        // loop's i++ makes it 38. The next row is 38 to 40, then 53 to 55.
+                        // down. Example with BB_width 3 and row_pixels_count 15 (the 18-pixel row
+                        // less the box), starting at 20: the box takes 20, 21 and 22, then at i 23
+                        // the jump adds 14, and the loop's i++ makes it 38. The next row is 38 to
+                        // 40, then 56 to 58.
                         for (int i = tempClrIndex; i < abstractLayoutScript.pixel_count; i++)
                         {
                             if (columnCounter < BB_width)
@@ -557,13 +558,14 @@ public class EventManager : MonoBehaviour
                                     Game_manager.level_number = Level_Manager.current_level + 1;
                                     Game_manager.stage_number = 1;
                                 }
-                                // Setting current_stage to the last stage makes the second
-                                // Update_Gamefile write to that stage's slot. do_count is false
-                                // for that call, so the play count is not increased twice.
+                                // The second Update_Gamefile runs for the last stage's slot with
+                                // do_count false, so this play is not counted or rated twice.
+                                // current_stage is then set back to the stage just played.
+                                int played_stage = Level_Manager.current_stage;
                                 Level_Manager.current_stage = get_stages_info.stages_Info[Level_Manager.current_level - 1].Count;
                                 Is_Qualified = true; do_count = false;
                                 Update_Gamefile();
-                                do_count = true;
+                                do_count = true; Level_Manager.current_stage = played_stage;
                             }
                         }
                     }
@@ -657,10 +659,10 @@ public class EventManager : MonoBehaviour
         else
         {
             if (do_count == true)
-            { Game_manager.stage_count[Level_Manager.current_level - 1][Level_Manager.current_stage - 1]++; }
+            { Game_manager.stage_count[Level_Manager.current_level - 1][Level_Manager.current_stage - 1]++;
             Game_manager.stage_rating[Level_Manager.current_level - 1][Level_Manager.current_stage - 1] =
               Rating_Manager.Stage_Avg_rating(Game_manager.stage_rating[Level_Manager.current_level - 1][Level_Manager.current_stage - 1],
-              Rating_Manager.earned_stars, Game_manager.stage_count[Level_Manager.current_level - 1][Level_Manager.current_stage - 1]);
+              Rating_Manager.earned_stars, Game_manager.stage_count[Level_Manager.current_level - 1][Level_Manager.current_stage - 1]); }
         }
 
         //To update new unlocked stages

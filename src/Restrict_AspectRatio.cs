@@ -78,6 +78,6 @@ public class Restrict_AspectRatio : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-
+        RescaleCamera();
     }
 }

@@ -255,9 +255,8 @@ public class settings_manager : MonoBehaviour
                     }
                     break;
                 case "volume_down":
-                    // Stepping down from 0 hides bar 0 and leaves volume at -1. Mixer and stored
-                    // value are updated only while volume stays 0 or above.
-                    if (volume >= 0)
+                    // Volume stops at step 0, whose bar 0 stays lit.
+                    if (volume > 0)
                     {
                         volume_level.transform.GetChild(volume).gameObject.SetActive(false);
                         volume--;

@@ -27,6 +27,14 @@ public class JobTests
         Assert.Equal(-40, MainVolume());
         Rect view = Camera.main.rect;
         Assert.Equal((0f, 0f, 1f, 1f), (view.x, view.y, view.width, view.height));
+        (Screen.width, Screen.height) = (1280, 720);
+        s.Player.Frame();
+        Rect turned = Camera.main.rect;
+        (Screen.width, Screen.height) = (720, 1280);
+        s.Player.Frame();
+        view = Camera.main.rect;
+        Assert.Equal((0.342f, 0.316f, 1f), (System.MathF.Round(turned.x, 3), System.MathF.Round(turned.width, 3), turned.height));
+        Assert.Equal((0f, 1f), (view.x, view.width));
 
         Assert.Contains("AudioSource home plays button_solid", s.Run("press play"));
         Assert.Null(Find("play_button"));

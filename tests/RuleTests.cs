@@ -107,22 +107,28 @@ public class RuleTests
         Assert.Equal(0, Rating_Manager.Avg_Rating(2));
     }
 
-    /// <summary>Progress of a level whose first four stages are done with the given ratings, saved and loaded at a new start.</summary>
-    static Session AtLastStage(float rating)
+    /// <summary>Progress of level 1 whose first stages are done with the given ratings, saved and loaded at a new start on the given stage.</summary>
+    static Session Progress(int stage, int[] levelsComplete, params float[] ratings)
     {
         Session s = new Session();
-        Game_manager.stage_number = 5;
+        Game_manager.stage_number = stage;
         Game_manager.unlocked_stages[0].AddRange(new[] { 2, 3, 4, 5 });
-        Game_manager.stage_rating.Add(Enumerable.Repeat(rating, 4).ToList());
-        Game_manager.stage_count.Add(new List<int> { 1, 1, 1, 1 });
-        Game_manager.stage_coins.Add(new List<int> { 25, 25, 25, 25 });
-        Game_manager.stage_time.Add(new List<float> { 250, 250, 250, 250 });
-        Game_manager.sum_stage_time.Add(new List<float> { 250, 250, 250, 250 });
-        Game_manager.stage_elapsed_time.Add(new List<float> { 0, 0, 0, 0 });
+        Game_manager.Is_LevelComplete.AddRange(levelsComplete);
+        Game_manager.stage_rating.Add(ratings.ToList());
+        Game_manager.stage_count.Add(ratings.Select(r => 1).ToList());
+        Game_manager.stage_coins.Add(ratings.Select(r => 25).ToList());
+        Game_manager.stage_time.Add(ratings.Select(r => 250f).ToList());
+        Game_manager.sum_stage_time.Add(ratings.Select(r => 250f).ToList());
+        Game_manager.stage_elapsed_time.Add(ratings.Select(r => 0f).ToList());
         Game_manager.save_GameData();
         s.Restart();
         s.OpenGame();
         return s;
+    }
+
+    static Session AtLastStage(float rating)
+    {
+        return Progress(5, new int[0], rating, rating, rating, rating);
     }
 
     [Fact]
@@ -159,6 +165,21 @@ public class RuleTests
     }
 
     [Fact]
+    public void ReplayingAStageThatRaisesACompletedLevelToThreeKeepsToThatStage()
+    {
+        using Session s = Progress(1, new[] { 1 }, 2, 3, 3, 3, 3);
+        s.PlaceAll();
+        Assert.Equal(new[] { 2 }, Game_manager.Is_LevelComplete);
+        Assert.Equal(new[] { 1 }, Game_manager.unlocked_stages[1]);
+        Assert.Equal(new[] { 3.5f, 3, 3, 3, 3 }, Game_manager.stage_rating[0]);
+        Assert.Equal(new[] { 2, 1, 1, 1, 1 }, Game_manager.stage_count[0]);
+        Assert.Equal(250f, Game_manager.stage_time[0][4]);
+        Assert.InRange(Game_manager.stage_time[0][0], 0, 20);
+        s.Run("click Animation_click", "click game_proceed_btn", "wait 1");
+        Assert.Equal((1, 2), (Level_Manager.current_level, Level_Manager.current_stage));
+    }
+
+    [Fact]
     public void TheStageTimeShowsHoursOnlyFromAnHour()
     {
         using Session s = new Session();
@@ -181,10 +202,11 @@ public class RuleTests
         Assert.Equal(0, PlayerPrefs.GetInt("Volume"));
         Assert.Equal(-70, MainVolume());
         s.Run("click volume_down", "click volume_down");
-        Assert.Null(Find("volume_level/bar_0"));
-        Assert.Equal(0, PlayerPrefs.GetInt("Volume"));
-        s.Run("click volume_up");
         Assert.NotNull(Find("volume_level/bar_0"));
+        Assert.Equal(0, PlayerPrefs.GetInt("Volume"));
+        s.Run("click sound_toggle", "click sound_toggle");
+        Assert.NotNull(Find("volume_level/bar_0"));
+        Assert.Equal(-70, MainVolume());
         Assert.DoesNotContain("Exception", s.Log);
     }
 }

@@ -28,8 +28,9 @@ namespace UnityEngine
 
     public static class Screen
     {
-        public static int width { get { return 720; } }
-        public static int height { get { return 1280; } }
+        /// <summary>720 x 1280 unless the host turns or resizes the screen.</summary>
+        public static int width { get; set; } = 720;
+        public static int height { get; set; } = 1280;
     }
 
     public class Camera : Behaviour
