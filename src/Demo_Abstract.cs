@@ -81,15 +81,15 @@ public class Demo_Abstract : MonoBehaviour
         // zeros and fully transparent. Names repeat across boxes.
         for (int p = 0; p < BB_pixel_count; p++)
         {
-            Down_Game_Object = (GameObject)Instantiate(pixelContainer, DsplyBxPanel_1.transform);
+            Down_Game_Object = Instantiate(pixelContainer, DsplyBxPanel_1.transform);
             Down_Game_Object.name = p.ToString();
             Down_Game_Object.GetComponent<Image>().color = new Color();
 
-            Down_Game_Object = (GameObject)Instantiate(pixelContainer, DsplyBxPanel_2.transform);
+            Down_Game_Object = Instantiate(pixelContainer, DsplyBxPanel_2.transform);
             Down_Game_Object.name = p.ToString();
             Down_Game_Object.GetComponent<Image>().color = new Color();
 
-            Down_Game_Object = (GameObject)Instantiate(pixelContainer, DsplyBxPanel_3.transform);
+            Down_Game_Object = Instantiate(pixelContainer, DsplyBxPanel_3.transform);
             Down_Game_Object.name = p.ToString();
             Down_Game_Object.GetComponent<Image>().color = new Color();
 

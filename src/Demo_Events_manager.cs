@@ -619,8 +619,8 @@ public class Demo_Events_manager : MonoBehaviour
             // Rounding to multiples of Snap_Size: with Snap_Size 33, x = 50 gives round(50/33) =
             // 2, so 66.
             float Snap_Value = 1f / Snap_Size;
-            tempX = (Mathf.Round(Draging_BB.transform.position.x * Snap_Value) / Snap_Value);
-            tempY = (Mathf.Round(Draging_BB.transform.position.y * Snap_Value) / Snap_Value);
+            tempX = Mathf.Round(Draging_BB.transform.position.x * Snap_Value) / Snap_Value;
+            tempY = Mathf.Round(Draging_BB.transform.position.y * Snap_Value) / Snap_Value;
 
             // Adds the drag offset once more, plus the picture alignment, after rounding, so the
             // box lines up with pixel centres rather than multiples of 33.
@@ -698,7 +698,7 @@ public class Demo_Events_manager : MonoBehaviour
         {
             case 1:
                 pixel_size = 33f;
-                offset_x = -(pixel_size);
+                offset_x = -pixel_size;
                 offset_y = pixel_size;
                 min_Bound_x = -247.5f;
                 max_Bound_x = 247.5f;
@@ -715,14 +715,14 @@ public class Demo_Events_manager : MonoBehaviour
                 break;
             case 2:
                 pixel_size = 25f;
-                offset_x = -(pixel_size);
+                offset_x = -pixel_size;
                 offset_y = pixel_size;
                 min_Bound_x = -250f;
                 max_Bound_x = 250f;
                 min_Bound_y = -400f;
                 max_Bound_y = 300f;
                 Snap_Size = pixel_size;
-                BB_ref_pos_offset = new Vector3(-(37.5f), 37.5f, 0);
+                BB_ref_pos_offset = new Vector3(-37.5f, 37.5f, 0);
                 total_possibilities = 693;
                 BB_width = 4;
                 row_pixels_count = 20;

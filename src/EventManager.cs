@@ -685,8 +685,8 @@ public class EventManager : MonoBehaviour
     /// </summary>
     void Bound_Overlap(GameObject Draging_BB, GameObject BB_2, GameObject BB_3)
     {
-        Vector2 BB_2_pos = (Vector2)BB_2.transform.position;
-        Vector2 BB_3_pos = (Vector2)BB_3.transform.position;
+        Vector2 BB_2_pos = BB_2.transform.position;
+        Vector2 BB_3_pos = BB_3.transform.position;
 
         float BB_2_BB_min_x = BB_2_pos.x - BB_length, BB_2_BB_max_x = BB_2_pos.x + BB_length;
         float BB_2_BB_min_y = BB_2_pos.y - BB_length, BB_2_BB_max_y = BB_2_pos.y + BB_length;

@@ -39,7 +39,7 @@ public class Hint_manager : MonoBehaviour
     {
 
         float temp = Hint_Nmbr/3f;// Hints per building block
-        int BB_Nmbr = (int)(Mathf.Ceil(temp));//Block Number
+        int BB_Nmbr = (int)Mathf.Ceil(temp);//Block Number
         if (Hint_nmbr < 3)//total hints per stage
         {
             Hint_nmbr++;
@@ -61,17 +61,17 @@ public class Hint_manager : MonoBehaviour
             }
 
            // Maps the requested block through the shuffled order before reading its hint position.
-           BB_Nmbr = hint_sequence[(BB_Nmbr - 1)];
+           BB_Nmbr = hint_sequence[BB_Nmbr - 1];
             switch (BB_Nmbr)
             {
                 case 1:
-                Set_hint(Level_Manager.stage_info.hints[(BB_Nmbr-1)], BB_Nmbr, Hint_nmbr);
+                Set_hint(Level_Manager.stage_info.hints[BB_Nmbr-1], BB_Nmbr, Hint_nmbr);
                 break;
                 case 2:
-                    Set_hint(Level_Manager.stage_info.hints[(BB_Nmbr-1)],BB_Nmbr,Hint_nmbr);
+                    Set_hint(Level_Manager.stage_info.hints[BB_Nmbr-1],BB_Nmbr,Hint_nmbr);
                 break;
                 case 3:
-                    Set_hint(Level_Manager.stage_info.hints[(BB_Nmbr-1)],BB_Nmbr,Hint_nmbr);
+                    Set_hint(Level_Manager.stage_info.hints[BB_Nmbr-1],BB_Nmbr,Hint_nmbr);
                 break;
 
                 default:

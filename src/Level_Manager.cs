@@ -12,7 +12,7 @@ public static class Level_Manager
     /// <summary>
     /// Indexes are 1-based level and stage numbers turned into 0-based indexes.
     /// </summary>
-    public static stages_info stage_info = get_stages_info.stages_Info[(current_level-1)][(current_stage-1)];
+    public static stages_info stage_info = get_stages_info.stages_Info[current_level-1][current_stage-1];
     public static int CoinsCount;
     public static float loading_wait = 0.5f;
 }

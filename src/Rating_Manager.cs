@@ -48,7 +48,7 @@ public class Rating_Manager : MonoBehaviour
             Game_manager.stage_elapsed_time.Add(new List<float>());
             {
                     //Load dialogue box for level info
-                    GameObject loading_dialogue = Instantiate<GameObject>(Level_start_screen);
+                    GameObject loading_dialogue = Instantiate(Level_start_screen);
             }
         }
         

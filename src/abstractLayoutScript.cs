@@ -84,15 +84,15 @@ public class abstractLayoutScript : MonoBehaviour
         // fully transparent black. Names repeat across boxes but are unique within one.
         for (int p = 0; p < BB_pixel_count; p++)
         {
-            Down_Game_Object = (GameObject)Instantiate(pixelContainer, DsplyBxPanel_1.transform);
+            Down_Game_Object = Instantiate(pixelContainer, DsplyBxPanel_1.transform);
             Down_Game_Object.name = p.ToString();
             Down_Game_Object.GetComponent<Image>().color = new Color();
 
-            Down_Game_Object = (GameObject)Instantiate(pixelContainer, DsplyBxPanel_2.transform);
+            Down_Game_Object = Instantiate(pixelContainer, DsplyBxPanel_2.transform);
             Down_Game_Object.name = p.ToString();
             Down_Game_Object.GetComponent<Image>().color = new Color();
 
-            Down_Game_Object = (GameObject)Instantiate(pixelContainer, DsplyBxPanel_3.transform);
+            Down_Game_Object = Instantiate(pixelContainer, DsplyBxPanel_3.transform);
             Down_Game_Object.name = p.ToString();
             Down_Game_Object.GetComponent<Image>().color = new Color();
 

@@ -38,7 +38,7 @@ public class level_screen_manager : MonoBehaviour
             level = Instantiate(level_prefab, level_thumbnail_container.transform);
             // The name is the zero-based level index; the thumbnail handler can read it as the
             // level.
-            level.name = (i).ToString();
+            level.name = i.ToString();
             level.GetComponent<level_thmbnail_eventhandler>().stages_Screen = stages_screen;
             level.GetComponent<level_thmbnail_eventhandler>().level_screen = levels_screen;
             level.GetComponent<level_thmbnail_eventhandler>().stats_screen = stats_screen;

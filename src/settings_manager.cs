@@ -293,7 +293,7 @@ public class settings_manager : MonoBehaviour
                 default:
                     sound_effects = true;
                     volume_toggle.GetComponent<SpriteRenderer>().sprite = toggle_on;
-                    volume = (int)PlayerPrefs.GetInt("Volume");
+                    volume = PlayerPrefs.GetInt("Volume");
                     break;
             }
 
