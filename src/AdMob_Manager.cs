@@ -124,9 +124,6 @@ public class AdMob_Manager : MonoBehaviour {
 
     public void HandleRewardBasedVideoRewarded(object sender, Reward args)
     {
-        string type = args.Type;
-        double amount = args.Amount;
-       
         Game_manager.wallet += Game_Values.ad_reward;
     }
 

@@ -103,8 +103,7 @@ public class Demo_Abstract : MonoBehaviour
     */
     Color Hex_Color(string clr)
     {
-        Color color;
-        color = new Color();
+        Color color = new Color();
         // Accepts HTML forms such as "#RRGGBB". The bool result is not used.
         ColorUtility.TryParseHtmlString(clr, out color);
         return color;

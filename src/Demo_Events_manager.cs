@@ -229,8 +229,6 @@ public class Demo_Events_manager : MonoBehaviour
         //Display BOxes
         GameObject DispBx;
 
-        //Drop Position of Bounding Boxes
-        Vector3 dropDownPosition_1 = gameObj.transform.position;
         //Refernece points of bounding boxes
         Vector3 Referenc_Pos = gameObj.transform.position + BB_ref_pos_offset;
 

@@ -139,7 +139,6 @@ public class EventManager : MonoBehaviour
         this.gameObject.GetComponent<AudioSource>().Play();
         BB_tempX = 0; BB_tempY = 0;
         GameObject temp;
-        Vector3 tempPos = gameObj.transform.position;
         // BB_ref_pos_offset moves the box position to where its top-left pixel would sit, so the
         // drop can be compared with pixel positions.
         Vector3 check_for_bound = gameObj.transform.position + BB_ref_pos_offset;
@@ -756,8 +755,7 @@ public class EventManager : MonoBehaviour
         if (rating_mngr.hint_count < rating_mngr.total_hints && Game_manager.wallet >= rating_mngr.minHintCost)
         {
             rating_mngr.hint_count++;
-            int stage_Num = Level_Manager.current_stage;
-            Hint_mngr.Get_Hint(stage_Num, rating_mngr.hint_count);
+            Hint_mngr.Get_Hint(Level_Manager.current_stage, rating_mngr.hint_count);
             rating_mngr.Hint_Cost(rating_mngr.hint_count);
             // minHintCost has just been updated by Hint_Cost for the new hint count, so the amount
             // deducted follows that update.
@@ -775,7 +773,7 @@ public class EventManager : MonoBehaviour
         }
         else if (rating_mngr.hint_count >= rating_mngr.total_hints && Game_manager.wallet >= rating_mngr.minHintCost)
         {
-            GameObject temp = Instantiate(all_hints_taken_dialog);
+            Instantiate(all_hints_taken_dialog);
         }
     }
 
@@ -895,9 +893,7 @@ public class EventManager : MonoBehaviour
             switch (str)
             {
                 case "paused":
-                    TimeSpan time3 = TimeSpan.FromSeconds(temp);
-                    string tempTime = Get_time(time3);
-                    elapsed_time.GetComponent<Text>().text = tempTime;
+                    elapsed_time.GetComponent<Text>().text = Get_time(TimeSpan.FromSeconds(temp));
                     // If there is no entry for the level, the last-time text is left unchanged.
                     if (Game_manager.stage_time.Count >= Level_Manager.current_level)
                     {

@@ -38,8 +38,7 @@ public class Hint_manager : MonoBehaviour
     public void Get_Hint(int level,int Hint_Nmbr)
     {
 
-        float temp = Hint_Nmbr/3f;// Hints per building block
-        int BB_Nmbr = (int)Mathf.Ceil(temp);//Block Number
+        int BB_Nmbr = (int)Mathf.Ceil(Hint_Nmbr/3f);//Block Number
         if (Hint_nmbr < 3)//total hints per stage
         {
             Hint_nmbr++;
@@ -143,15 +142,13 @@ public class Hint_manager : MonoBehaviour
         float wall_width = 16.5f;//wall unit dimension in pixels (units)
         float align = 1/wall_width;//aligning unit value for wall
 
-        Vector3 temp_pos = new Vector3(actual_pos.x,actual_pos.y,actual_pos.z);
-
         switch (hint_count)
         {
             case 1:
-             x = temp_pos.x - 49.5f;//hint country bounds
-             x1 = temp_pos.x + 49.5f;
-             y = temp_pos.y - 49.5f;
-             y1 = temp_pos.y + 49.5f;
+             x = actual_pos.x - 49.5f;//hint country bounds
+             x1 = actual_pos.x + 49.5f;
+             y = actual_pos.y - 49.5f;
+             y1 = actual_pos.y + 49.5f;
 
             m = UnityEngine.Random.Range(x,x1);
             n = UnityEngine.Random.Range(y,y1);
@@ -159,10 +156,10 @@ public class Hint_manager : MonoBehaviour
             n = Mathf.Clamp(n,event_mngr.min_Bound_y+66f,event_mngr.max_Bound_y-66f);
             break;
             case 2:
-             x = temp_pos.x - 33f;//hint state bounds
-             x1 = temp_pos.x + 33f;
-             y = temp_pos.y - 33f;
-             y1 = temp_pos.y + 33f;
+             x = actual_pos.x - 33f;//hint state bounds
+             x1 = actual_pos.x + 33f;
+             y = actual_pos.y - 33f;
+             y1 = actual_pos.y + 33f;
 
              m = UnityEngine.Random.Range(x,x1);
              n = UnityEngine.Random.Range(y,y1);
@@ -170,10 +167,10 @@ public class Hint_manager : MonoBehaviour
              n = Mathf.Clamp(n,event_mngr.min_Bound_y+33f,event_mngr.max_Bound_y-33f);
             break;
             case 3:
-             x = temp_pos.x ;//hint dist bounds
-             x1 = temp_pos.x ;
-             y = temp_pos.y;
-             y1 = temp_pos.y ;
+             x = actual_pos.x ;//hint dist bounds
+             x1 = actual_pos.x ;
+             y = actual_pos.y;
+             y1 = actual_pos.y ;
 
              m = UnityEngine.Random.Range(x,x1);
              n = UnityEngine.Random.Range(y,y1);
@@ -183,11 +180,7 @@ public class Hint_manager : MonoBehaviour
         }
 
         // Snaps to the nearest multiple of 16.5, e.g. 40 becomes round(2.42)*16.5 = 33.
-        float tempr1 = Mathf.Round(m*align)/align;
-
-        float tempr2 = Mathf.Round(n * align)/align;
-
-        return new Vector3(tempr1,tempr2,actual_pos.z);
+        return new Vector3(Mathf.Round(m*align)/align,Mathf.Round(n * align)/align,actual_pos.z);
     }
 
     /// <summary>
@@ -195,23 +188,21 @@ public class Hint_manager : MonoBehaviour
     /// </summary>
     public GameObject Set_gameObj(GameObject obj,Vector3 pos,int hint_count)
     {
-        GameObject temp_obj = obj;
-        
         switch (hint_count)
         {
             case 1:
-                temp_obj.GetComponent<SpriteRenderer>().sprite = hint_3x;
+                obj.GetComponent<SpriteRenderer>().sprite = hint_3x;
                 break;
                 case 2:
-                temp_obj.GetComponent<SpriteRenderer>().sprite = hint_2x;
+                obj.GetComponent<SpriteRenderer>().sprite = hint_2x;
                 break;
                 case 3:
-                temp_obj.GetComponent<SpriteRenderer>().sprite = hint_1x;
+                obj.GetComponent<SpriteRenderer>().sprite = hint_1x;
                 break;
             
         }
-        temp_obj.transform.position = pos;
-        temp_obj.SetActive(true);
-        return temp_obj;
+        obj.transform.position = pos;
+        obj.SetActive(true);
+        return obj;
     }
 }

@@ -8,8 +8,7 @@ public class Level_Start : MonoBehaviour {
     }
 
     void Start () {
-        Sprite currnt = Resources.Load<Sprite>("Level_Start_screens/" + Level_Manager.current_level + "_" + get_stages_info.level_name[Level_Manager.current_level - 1] + "_start");
-        gameObject.GetComponent<SpriteRenderer>().sprite = currnt;
+        gameObject.GetComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>("Level_Start_screens/" + Level_Manager.current_level + "_" + get_stages_info.level_name[Level_Manager.current_level - 1] + "_start");
     }
 
     public void On_Tap()

@@ -48,7 +48,7 @@ public class Rating_Manager : MonoBehaviour
             Game_manager.stage_elapsed_time.Add(new List<float>());
             {
                     //Load dialogue box for level info
-                    GameObject loading_dialogue = Instantiate(Level_start_screen);
+                    Instantiate(Level_start_screen);
             }
         }
         
@@ -341,8 +341,7 @@ public class Rating_Manager : MonoBehaviour
     {
         float reverse_avg = previous_rating * (count - 1);
         reverse_avg += current_rating;
-        float new_avg = reverse_avg / count;
-        return new_avg;
+        return reverse_avg / count;
     }
 
     /// <summary>

@@ -54,8 +54,7 @@ public class Stages_screen_manager : MonoBehaviour
             if (Game_manager.unlocked_stages.Count >= level_to_show && i < Game_manager.unlocked_stages[level_to_show - 1].Count && Game_manager.unlocked_stages[level_to_show - 1].Count > 0)
             {
                 stage.GetComponent<Text>().raycastTarget = true;
-                Sprite Pre = Resources.Load<Sprite>("Thumbnails/" + get_stages_info.level_name[level_to_show - 1] + "_" + (i + 1));
-                stage.transform.GetChild(0).GetComponent<Image>().sprite = Pre;
+                stage.transform.GetChild(0).GetComponent<Image>().sprite = Resources.Load<Sprite>("Thumbnails/" + get_stages_info.level_name[level_to_show - 1] + "_" + (i + 1));
                 // Bounds checks keep a level or stage with no rating from throwing; such stages
                 // show no stars.
                 if (Game_manager.stage_rating.Count > 0 && Game_manager.stage_rating.Count >= level_to_show && i < Game_manager.stage_rating[level_to_show - 1].Count)
@@ -72,8 +71,7 @@ public class Stages_screen_manager : MonoBehaviour
             else
             {
                 stage.GetComponent<Text>().raycastTarget = false;
-                Sprite Pre = Resources.Load<Sprite>("Thumbnails/" + "thumbnail_locked");
-                stage.transform.GetChild(0).GetComponent<Image>().sprite = Pre;
+                stage.transform.GetChild(0).GetComponent<Image>().sprite = Resources.Load<Sprite>("Thumbnails/" + "thumbnail_locked");
             }
         }
     }

@@ -107,8 +107,7 @@ public class abstractLayoutScript : MonoBehaviour
     */
     Color Hex_Color(string clr)
     {
-        Color color;
-        color = new Color();
+        Color color = new Color();
         // Accepts HTML forms such as "#RRGGBB". The bool result is not used.
         ColorUtility.TryParseHtmlString(clr, out color);
         return color;

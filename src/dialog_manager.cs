@@ -42,7 +42,7 @@ public class Dialog_Manager : MonoBehaviour {
                     {
                         admob_mngr.request_RewardVideo();
                     }
-                    GameObject net_err = Instantiate(network_error);
+                    Instantiate(network_error);
                 }
 
                 Destroy(gameObject);
@@ -70,7 +70,6 @@ public class Dialog_Manager : MonoBehaviour {
 
     public void On_press(GameObject obj) {
         Color oldColor = new Color();
-        oldColor = new Color();
         color = obj.GetComponent<Text>().color;
         ColorUtility.TryParseHtmlString("#FFFFFF", out oldColor);
         obj.GetComponent<Text>().color = oldColor;

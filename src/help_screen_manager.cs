@@ -49,7 +49,7 @@ public class help_screen_manager : MonoBehaviour
 
     IEnumerator Load_Scene(string sceneName)
     {
-        GameObject loading = Instantiate(loading_screen);
+        Instantiate(loading_screen);
         // Realtime wait, so it still runs while the game is paused with timeScale at 0.
         yield return new WaitForSecondsRealtime(Level_Manager.loading_wait);
         AsyncOperation asyncLoad = UnityEngine.SceneManagement.SceneManager.LoadSceneAsync(sceneName);

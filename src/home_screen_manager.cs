@@ -51,7 +51,7 @@ public class home_screen_manager : MonoBehaviour
         if (Input.GetKey(KeyCode.Escape) && !Is_BackPressed)
         {
             Is_BackPressed = true;
-            GameObject quitObj = Instantiate(quit);
+            Instantiate(quit);
         }
     }
 
@@ -74,13 +74,13 @@ public class home_screen_manager : MonoBehaviour
                 // Marks that the level picker was opened from stages, so
                 // level_screen_manager.close clears this flag and not stats.
                 EventManager.stages = true;
-                GameObject level = Instantiate(level_screen);
+                Instantiate(level_screen);
                 break;
             case "round_button_settings":
-                GameObject setting = Instantiate(settings_screen);
+                Instantiate(settings_screen);
                 break;
             case "round_button_help":
-                GameObject help = Instantiate(help_screen);
+                Instantiate(help_screen);
                 break;
             default: break;
         }

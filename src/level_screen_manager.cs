@@ -44,8 +44,7 @@ public class level_screen_manager : MonoBehaviour
             level.GetComponent<level_thmbnail_eventhandler>().stats_screen = stats_screen;
             // Sprite path uses the 1-based level number, e.g. index 0 loads "Thumbnails/1_"
             // followed by that level's name.
-            Sprite Pre = Resources.Load<Sprite>("Thumbnails/" + (i + 1) + "_" + get_stages_info.level_name[i]);
-            level.GetComponent<Image>().sprite = Pre;
+            level.GetComponent<Image>().sprite = Resources.Load<Sprite>("Thumbnails/" + (i + 1) + "_" + get_stages_info.level_name[i]);
             // Unlocked means at least one stage is unlocked; the label then reads unlocked over
             // total, e.g. "3/12".
             if (i < Game_manager.unlocked_stages.Count && Game_manager.unlocked_stages[i].Count > 0)
@@ -64,8 +63,7 @@ public class level_screen_manager : MonoBehaviour
         // A trailing placeholder tile with both overlays hidden and input blocked.
         level = Instantiate(level_prefab, level_thumbnail_container.transform);
         level.name = "Disbaled";
-        Sprite sprit = Resources.Load<Sprite>("Thumbnails/" + "4_disabled");
-        level.GetComponent<Image>().sprite = sprit;
+        level.GetComponent<Image>().sprite = Resources.Load<Sprite>("Thumbnails/" + "4_disabled");
         level.transform.GetChild(0).gameObject.SetActive(false);
         level.transform.GetChild(1).gameObject.SetActive(false);
         level.GetComponent<Image>().raycastTarget = false;
