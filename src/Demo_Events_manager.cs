@@ -235,8 +235,8 @@ public class Demo_Events_manager : MonoBehaviour
         //Clear selected bounding box
         SelectedBxClrList.Clear();
 
-        int c1 = 0;
-        int c2 = 0;
+        int rowCounter = 0;
+        int columnCounter = 0;
         tempStr = string.Empty;
         switch (gameObj.name)
         {
@@ -264,8 +264,8 @@ public class Demo_Events_manager : MonoBehaviour
                     }
                     if (bb1_area)
                     {
-                        c1 = 0;
-                        c2 = 0;
+                        rowCounter = 0;
+                        columnCounter = 0;
                         tempStr = string.Empty;
                         // Walks a BB_width by BB_width block row by row. After BB_width cells, i
                         // is raised by row_pixels_count - 1 and the loop's i++ adds one more,
@@ -274,22 +274,22 @@ public class Demo_Events_manager : MonoBehaviour
                         // change also uses up one pass that adds no cell.
                         for (int i = tempClrIndex; i < Demo_Abstract.pixel_count; i++)
                         {
-                            if (c2 < BB_width)
+                            if (columnCounter < BB_width)
                             {
-                                if (c1 < BB_width)
+                                if (rowCounter < BB_width)
                                 {
                                     SelectedBxClrList.Add(Level_Manager.stage_info.stage_abstract[i]);
                                     // The colour strings are joined in reading order, so two boxes
                                     // match only if their colours sit in the same positions.
                                     tempStr += Level_Manager.stage_info.stage_abstract[i];
                                     _matched.Add(i);
-                                    c1++;
+                                    rowCounter++;
                                 }
                                 else
                                 {
-                                    c1 = 0;
+                                    rowCounter = 0;
                                     i += row_pixels_count - 1;
-                                    c2++;
+                                    columnCounter++;
                                 }
                             }
                             else
@@ -363,25 +363,25 @@ public class Demo_Events_manager : MonoBehaviour
                     }
                     if (bb2_area)
                     {
-                        c1 = 0;
-                        c2 = 0;
+                        rowCounter = 0;
+                        columnCounter = 0;
                         tempStr = string.Empty;
                         for (int i = tempClrIndex; i < Demo_Abstract.pixel_count; i++)
                         {
-                            if (c2 < BB_width)
+                            if (columnCounter < BB_width)
                             {
-                                if (c1 < BB_width)
+                                if (rowCounter < BB_width)
                                 {
                                     SelectedBxClrList.Add(Level_Manager.stage_info.stage_abstract[i]);
                                     tempStr += Level_Manager.stage_info.stage_abstract[i];
                                     _matched.Add(i);
-                                    c1++;
+                                    rowCounter++;
                                 }
                                 else
                                 {
-                                    c1 = 0;
+                                    rowCounter = 0;
                                     i += row_pixels_count - 1;
-                                    c2++;
+                                    columnCounter++;
                                 }
                             }
                             else
@@ -449,25 +449,25 @@ public class Demo_Events_manager : MonoBehaviour
                     }
                     if (bb3_area)
                     {
-                        c1 = 0;
-                        c2 = 0;
+                        rowCounter = 0;
+                        columnCounter = 0;
                         tempStr = string.Empty;
                         for (int i = tempClrIndex; i < Demo_Abstract.pixel_count; i++)
                         {
-                            if (c2 < BB_width)
+                            if (columnCounter < BB_width)
                             {
-                                if (c1 < BB_width)
+                                if (rowCounter < BB_width)
                                 {
                                     SelectedBxClrList.Add(Level_Manager.stage_info.stage_abstract[i]);
                                     tempStr += Level_Manager.stage_info.stage_abstract[i];
                                     _matched.Add(i);
-                                    c1++;
+                                    rowCounter++;
                                 }
                                 else
                                 {
-                                    c1 = 0;
+                                    rowCounter = 0;
                                     i += row_pixels_count - 1;
-                                    c2++;
+                                    columnCounter++;
                                 }
                             }
                             else
@@ -599,14 +599,14 @@ public class Demo_Events_manager : MonoBehaviour
         //Setting of Overlapping bounding boxes
         float BB_OvBx_1_xMin = B_2.x - BB_length;
         float BB_OvBx_1_xMax = B_2.x + BB_length;
-        float BB_OvBx_1_yMix = B_2.y - BB_length;
+        float BB_OvBx_1_yMin = B_2.y - BB_length;
         float BB_OvBx_1_yMax = B_2.y + BB_length;
         float BB_OvBx_1_x = B_2.x;
         float BB_OvBx_1_y = B_2.y;
 
         float BB_OvBx_2_xMin = B_3.x - BB_length;
         float BB_OvBx_2_xMax = B_3.x + BB_length;
-        float BB_OvBx_2_yMix = B_3.y - BB_length;
+        float BB_OvBx_2_yMin = B_3.y - BB_length;
         float BB_OvBx_2_yMax = B_3.y + BB_length;
         float BB_OvBx_2_x = B_3.x;
         float BB_OvBx_2_y = B_3.y;
@@ -637,7 +637,7 @@ public class Demo_Events_manager : MonoBehaviour
 
             // Only the first overlapped box is checked; in that case each inner branch sends its
             // axis back, so both x and y return to the fallback.
-            if ((tempX > BB_OvBx_1_xMin && tempX < BB_OvBx_1_xMax) && (tempY > BB_OvBx_1_yMix && tempY < BB_OvBx_1_yMax))
+            if ((tempX > BB_OvBx_1_xMin && tempX < BB_OvBx_1_xMax) && (tempY > BB_OvBx_1_yMin && tempY < BB_OvBx_1_yMax))
             {
                 if (tempX >= BB_OvBx_1_xMin && tempX <= BB_OvBx_1_x)
                 {
@@ -648,7 +648,7 @@ public class Demo_Events_manager : MonoBehaviour
                     tempX = BB_tempX;
                 }
 
-                if (tempY >= BB_OvBx_1_yMix && tempY <= BB_OvBx_1_y)
+                if (tempY >= BB_OvBx_1_yMin && tempY <= BB_OvBx_1_y)
                 {
                     tempY = BB_tempY;
                 }
@@ -657,7 +657,7 @@ public class Demo_Events_manager : MonoBehaviour
                     tempY = BB_tempY;
                 }
             }
-            else if ((tempX > BB_OvBx_2_xMin && tempX < BB_OvBx_2_xMax) && (tempY > BB_OvBx_2_yMix && tempY < BB_OvBx_2_yMax))
+            else if ((tempX > BB_OvBx_2_xMin && tempX < BB_OvBx_2_xMax) && (tempY > BB_OvBx_2_yMin && tempY < BB_OvBx_2_yMax))
             {
                 if (tempX >= BB_OvBx_2_xMin && tempX <= BB_OvBx_2_x)
                 {
@@ -668,7 +668,7 @@ public class Demo_Events_manager : MonoBehaviour
                     tempX = BB_tempX;
                 }
 
-                if (tempY >= BB_OvBx_2_yMix && tempY <= BB_OvBx_2_y)
+                if (tempY >= BB_OvBx_2_yMin && tempY <= BB_OvBx_2_y)
                 {
                     tempY = BB_tempY;
                 }

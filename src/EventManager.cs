@@ -889,11 +889,11 @@ public class EventManager : MonoBehaviour
         // not written.
         try
         {
-            float temp = Game_manager.stage_elapsed_time[Level_Manager.current_level - 1][Level_Manager.current_stage - 1];
+            float elapsed = Game_manager.stage_elapsed_time[Level_Manager.current_level - 1][Level_Manager.current_stage - 1];
             switch (str)
             {
                 case "paused":
-                    elapsed_time.GetComponent<Text>().text = Get_time(TimeSpan.FromSeconds(temp));
+                    elapsed_time.GetComponent<Text>().text = Get_time(TimeSpan.FromSeconds(elapsed));
                     // If there is no entry for the level, the last-time text is left unchanged.
                     if (Game_manager.stage_time.Count >= Level_Manager.current_level)
                     {
@@ -918,13 +918,13 @@ public class EventManager : MonoBehaviour
                     // The last time is overwritten, while the sum builds up over every completion.
                     if (Game_manager.stage_time[Level_Manager.current_level - 1].Count >= Level_Manager.current_stage)
                     {
-                        Game_manager.stage_time[Level_Manager.current_level - 1][Level_Manager.current_stage - 1] = temp;
-                        Game_manager.sum_stage_time[Level_Manager.current_level - 1][Level_Manager.current_stage - 1] += temp;
+                        Game_manager.stage_time[Level_Manager.current_level - 1][Level_Manager.current_stage - 1] = elapsed;
+                        Game_manager.sum_stage_time[Level_Manager.current_level - 1][Level_Manager.current_stage - 1] += elapsed;
                     }
                     else
                     {
-                        Game_manager.stage_time[Level_Manager.current_level - 1].Add(temp);
-                        Game_manager.sum_stage_time[Level_Manager.current_level - 1].Add(temp);
+                        Game_manager.stage_time[Level_Manager.current_level - 1].Add(elapsed);
+                        Game_manager.sum_stage_time[Level_Manager.current_level - 1].Add(elapsed);
                     }
                     break;
 

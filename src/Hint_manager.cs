@@ -35,7 +35,7 @@ public class Hint_manager : MonoBehaviour
     /// Hint_Nmbr maps to a block: 1-3 go to block 1, 4-6 to block 2, 7-9 to block 3. For example
     /// 5/3 rounds up to 2.
     /// </summary>
-    public void Get_Hint(int level,int Hint_Nmbr)
+    public void Get_Hint(int stage,int Hint_Nmbr)
     {
 
         int BB_Nmbr = (int)Mathf.Ceil(Hint_Nmbr/3f);//Block Number
@@ -138,49 +138,49 @@ public class Hint_manager : MonoBehaviour
     /// </summary>
     public Vector3 Get_Hint_pos(Vector3 actual_pos,int hint_count)
     {
-        float x =0, x1=0,y=0,y1=0,m=0,n=0; //keeping variables 
+        float min_x =0, max_x=0,min_y=0,max_y=0,hint_x=0,hint_y=0; //keeping variables 
         float wall_width = 16.5f;//wall unit dimension in pixels (units)
         float align = 1/wall_width;//aligning unit value for wall
 
         switch (hint_count)
         {
             case 1:
-             x = actual_pos.x - 49.5f;//hint country bounds
-             x1 = actual_pos.x + 49.5f;
-             y = actual_pos.y - 49.5f;
-             y1 = actual_pos.y + 49.5f;
+             min_x = actual_pos.x - 49.5f;//hint country bounds
+             max_x = actual_pos.x + 49.5f;
+             min_y = actual_pos.y - 49.5f;
+             max_y = actual_pos.y + 49.5f;
 
-            m = UnityEngine.Random.Range(x,x1);
-            n = UnityEngine.Random.Range(y,y1);
-            m = Mathf.Clamp(m,event_mngr.min_Bound_x+66f,event_mngr.max_Bound_x-66f);
-            n = Mathf.Clamp(n,event_mngr.min_Bound_y+66f,event_mngr.max_Bound_y-66f);
+            hint_x = UnityEngine.Random.Range(min_x,max_x);
+            hint_y = UnityEngine.Random.Range(min_y,max_y);
+            hint_x = Mathf.Clamp(hint_x,event_mngr.min_Bound_x+66f,event_mngr.max_Bound_x-66f);
+            hint_y = Mathf.Clamp(hint_y,event_mngr.min_Bound_y+66f,event_mngr.max_Bound_y-66f);
             break;
             case 2:
-             x = actual_pos.x - 33f;//hint state bounds
-             x1 = actual_pos.x + 33f;
-             y = actual_pos.y - 33f;
-             y1 = actual_pos.y + 33f;
+             min_x = actual_pos.x - 33f;//hint state bounds
+             max_x = actual_pos.x + 33f;
+             min_y = actual_pos.y - 33f;
+             max_y = actual_pos.y + 33f;
 
-             m = UnityEngine.Random.Range(x,x1);
-             n = UnityEngine.Random.Range(y,y1);
-             m = Mathf.Clamp(m,event_mngr.min_Bound_x+33f,event_mngr.max_Bound_x-33f);
-             n = Mathf.Clamp(n,event_mngr.min_Bound_y+33f,event_mngr.max_Bound_y-33f);
+             hint_x = UnityEngine.Random.Range(min_x,max_x);
+             hint_y = UnityEngine.Random.Range(min_y,max_y);
+             hint_x = Mathf.Clamp(hint_x,event_mngr.min_Bound_x+33f,event_mngr.max_Bound_x-33f);
+             hint_y = Mathf.Clamp(hint_y,event_mngr.min_Bound_y+33f,event_mngr.max_Bound_y-33f);
             break;
             case 3:
-             x = actual_pos.x ;//hint dist bounds
-             x1 = actual_pos.x ;
-             y = actual_pos.y;
-             y1 = actual_pos.y ;
+             min_x = actual_pos.x ;//hint dist bounds
+             max_x = actual_pos.x ;
+             min_y = actual_pos.y;
+             max_y = actual_pos.y ;
 
-             m = UnityEngine.Random.Range(x,x1);
-             n = UnityEngine.Random.Range(y,y1);
-             m = Mathf.Clamp(m,event_mngr.min_Bound_x,event_mngr.max_Bound_x);
-             n = Mathf.Clamp(n,event_mngr.min_Bound_y,event_mngr.max_Bound_y);
+             hint_x = UnityEngine.Random.Range(min_x,max_x);
+             hint_y = UnityEngine.Random.Range(min_y,max_y);
+             hint_x = Mathf.Clamp(hint_x,event_mngr.min_Bound_x,event_mngr.max_Bound_x);
+             hint_y = Mathf.Clamp(hint_y,event_mngr.min_Bound_y,event_mngr.max_Bound_y);
             break;
         }
 
         // Snaps to the nearest multiple of 16.5, e.g. 40 becomes round(2.42)*16.5 = 33.
-        return new Vector3(Mathf.Round(m*align)/align,Mathf.Round(n * align)/align,actual_pos.z);
+        return new Vector3(Mathf.Round(hint_x*align)/align,Mathf.Round(hint_y * align)/align,actual_pos.z);
     }
 
     /// <summary>

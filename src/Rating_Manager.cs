@@ -339,9 +339,9 @@ public class Rating_Manager : MonoBehaviour
     /// </summary>
     public static float Stage_Avg_rating(float previous_rating,int current_rating,int count)
     {
-        float reverse_avg = previous_rating * (count - 1);
-        reverse_avg += current_rating;
-        return reverse_avg / count;
+        float rating_sum = previous_rating * (count - 1);
+        rating_sum += current_rating;
+        return rating_sum / count;
     }
 
     /// <summary>

@@ -57,11 +57,11 @@ public class Restrict_AspectRatio : MonoBehaviour
     private void OnPreCull()
     {
         if (Application.isEditor) return;
-        Rect wp = Camera.main.rect;
+        Rect camera_rect = Camera.main.rect;
 
         Camera.main.rect = new Rect(0, 0, 1, 1);
         GL.Clear(true, true, Color.black);
-        Camera.main.rect = wp;
+        Camera.main.rect = camera_rect;
 
     }
 

@@ -69,10 +69,10 @@ public class Dialog_Manager : MonoBehaviour {
     }//On_click
 
     public void On_press(GameObject obj) {
-        Color oldColor = new Color();
+        Color pressedColor = new Color();
         color = obj.GetComponent<Text>().color;
-        ColorUtility.TryParseHtmlString("#FFFFFF", out oldColor);
-        obj.GetComponent<Text>().color = oldColor;
+        ColorUtility.TryParseHtmlString("#FFFFFF", out pressedColor);
+        obj.GetComponent<Text>().color = pressedColor;
         gameObject.GetComponent<AudioSource>().Play();
     
     }
