@@ -3,10 +3,6 @@ using UnityEngine;
 
 public class Medium_star_1 : MonoBehaviour
 {
-    public Medium_star_1()
-    {
-	}
-
 	/// <summary>
 	/// Requires an AudioSource on this same object. Each call restarts its clip.
 	/// </summary>

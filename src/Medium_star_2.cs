@@ -2,10 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 public class Medium_star_2 : MonoBehaviour
 {
-    public Medium_star_2()
-    {
-	}
-
 	/// <summary>
 	/// Requires an AudioSource on this object. Play restarts the clip if it is already playing.
 	/// </summary>

@@ -2,10 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 public class Small_star_1 : MonoBehaviour
 {
-    public Small_star_1()
-    {
-	}
-
 	/// <summary>
 	/// Requires an AudioSource on this same object. Each call restarts its clip.
 	/// </summary>

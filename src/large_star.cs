@@ -3,10 +3,6 @@ using UnityEngine;
 
 public class large_star : MonoBehaviour
 {
-    public large_star()
-    {
-    }
-
     /// <summary>
     /// Requires an AudioSource on this object. Play restarts the clip if it is already playing.
     /// </summary>
